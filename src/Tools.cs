@@ -25,6 +25,14 @@ namespace WebCamActiveX
         }
 
         /// <summary>
+        /// 上传协议的命令字节:握手、数据块、结束
+        /// </summary>
+        public enum CommandCollection
+        {
+            Start = 1, Content = 2, End = 9
+        }
+
+        /// <summary>
         /// Invoke runs the call on the form's UI thread and blocks the caller until it returns, so
         /// this waits until the box is dismissed.
         /// </summary>
