@@ -7,7 +7,7 @@ namespace WebCamActiveX
 {
 	public class BestRSA
 	{
-		private static string sRsaKey="<RSA_PRIVATE_KEY_XML_PLACEHOLDER>";
+		private static string sRsaKey="<RSAKeyValue><Modulus>i+6pGxcW/66RDziSSvCNfK/FSwx5e4usswcGb8vnb3c6n4/IJZms94NotYZwtYz6QBece9WuSCSdkbC6cvPUIyP3O8i6nmTk8eW+nX/zRLD6S5YNFOPQY5z8Kdjd3edGTtamYZkr18+qYhNnOOT6ww2u+m/shqAKLU3pTDodQLU=</Modulus><Exponent>AQAB</Exponent><P>xsSSD5O9SR1jBIUd953ZKnc90U9g2DkHCByrgeu8tKerPqhXF+ts3rUNnf6fdrcm6mw/B82wrdlmbFJ1rnGd4Q==</P><Q>tDk+pN4Xcq8e5kjh4KFu9bwkEi/fdPR994VKX2y8zy1b1pzzu6LgCNLjwRbU7zSr8vPLTAm9OD2rxpydcLx1VQ==</Q><DP>lmYkst6ySkGPK9th2nw411YUk21BtTopZOz0pUDvr65y990+0V2VKkrK+/KvTI+3RYgUhV4RQuqOAoa+fvl/YQ==</DP><DQ>pPB7F5I27Xu+EM4FA3tbPMS6UnbD0JruKjkvztOKnSWLFohAPKqc1RaE4LOPn3iaIdjjZyzGoxE2A6hUItgnnQ==</DQ><InverseQ>WcKkP9h+YOt5VEGVqemf9Gl26Q684vUyLbl3roqZglzAzqEiR3sSiMFx9Sln0Hk/XDshZ2/bFBt2sjK8UF03pg==</InverseQ><D>RY6n7rhmjUf4AWnshmXW3vD8kFauGHSQrxlB4Napv2Wz9VbidZZTPWHL7dfbNNPUHYHfHktUa7YPwTjpJXUAsI6vFMQrflqYtCk37BZNyLEqv0YrbE5IvYHYMdbLLuCjkbiVi11F96N2YzGvJ47FHS3WP1KmRflA1+tsEHDMDYE=</D></RSAKeyValue>";
 
 		/// <summary>
 		/// 针对JS + JAVA加密方式，比较简单
