@@ -393,16 +393,34 @@ namespace WebCamActiveX
                 ZipOutputStream ZipStream = new ZipOutputStream(ZipFile);
                 ZipStream.SetLevel(iLevel); //0-9, 9 being the highest compression
                 byte[] Buffer = new byte[ReadCache];
-                for (int i = 0; i < sSourceFiles.Length; i++)
+                //目录展开为其下所有文件,压缩包内路径从目录的上级算起
+                List<string> lstFiles = new List<string>();
+                List<string> lstNames = new List<string>();
+                foreach (string sSource in sSourceFiles)
                 {
-                    FileInfo Fi = new FileInfo(sSourceFiles[i]);
-                    string sFileName = Path.GetFileName(sSourceFiles[i]);
+                    if (!Directory.Exists(sSource))
+                    {
+                        lstFiles.Add(sSource);
+                        lstNames.Add(Path.GetFileName(sSource));
+                        continue;
+                    }
+                    string sParent = Path.GetDirectoryName(sSource.TrimEnd('\\', '/'));
+                    foreach (string sFile in Directory.GetFiles(sSource, "*", SearchOption.AllDirectories))
+                    {
+                        lstFiles.Add(sFile);
+                        lstNames.Add(ZipEntry.CleanName(sFile.Substring(sParent.Length)));
+                    }
+                }
+                for (int i = 0; i < lstFiles.Count; i++)
+                {
+                    FileInfo Fi = new FileInfo(lstFiles[i]);
+                    string sFileName = lstNames[i];
                     ZipEntry Entry = new ZipEntry(sFileName);
                     Entry.DateTime = DateTime.Now;
                     Entry.Size = Fi.Length;
                     ZipStream.PutNextEntry(Entry);
                     int Count = 0;
-                    FileStream Fs = File.OpenRead(sSourceFiles[i]);
+                    FileStream Fs = File.OpenRead(lstFiles[i]);
                     int BytesRead;
                     do
                     {
