@@ -41,9 +41,10 @@ static class Dialogs
             Step step = arrStep[iStep];
             Form frm = arrForm.LastOrDefault(f => f.GetType().Name == step.sForm && step.when(f));
             if (frm == null) return;
-            // The step counts before it acts, so a modal box that it opens is driven by later ticks.
+            // Mono fires no tick while one runs, so the step acts after this tick, and a modal box
+            // that it opens is driven by later ticks.
             iStep++;
-            step.act(frm);
+            frm.BeginInvoke(step.act, frm);
         };
         timer.Start();
         try
