@@ -60,7 +60,7 @@ namespace WebCamActiveX
             this.label2.Name = "label2";
             this.label2.Size = new System.Drawing.Size(53, 12);
             this.label2.TabIndex = 2;
-            this.label2.Text = "用户名：";
+            this.label2.Text = "密码：";
             // 
             // lblUserName
             // 
