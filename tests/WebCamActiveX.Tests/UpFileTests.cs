@@ -13,16 +13,17 @@ public class UpFileTests
     /// </summary>
     private static void UpFile(Site site, string[] arrPath, params Dialogs.Step[] arrThen)
     {
-        Dialogs.Step[] arrStep = new Dialogs.Step[3 + arrThen.Length];
-        arrStep[0] = Dialogs.On("FormUpFileSelect", f => Dialogs.Click(f, "btnAddDir"));
-        arrStep[1] = Dialogs.On("DialogForm", f => f.Close());
-        arrStep[2] = Dialogs.On("FormUpFile", f =>
+        Dialogs.Step[] arrFirst =
         {
-            foreach (string sPath in arrPath) Dialogs.Get<TreeView>(f, "tvFiles").Nodes.Add(new TreeNode(sPath));
-            Dialogs.Click(f, "btnUpFiles");
-        });
-        arrThen.CopyTo(arrStep, 3);
-        Dialogs.Run(() => new WebCam().UpFile(site.sUrl, "up.zip", "files", true, "", "", ""), arrStep);
+            Dialogs.On("FormUpFileSelect", f => Dialogs.Click(f, "btnAddDir")),
+            Dialogs.On("DialogForm", f => f.Close()),
+            Dialogs.On("FormUpFile", f =>
+            {
+                foreach (string sPath in arrPath) Dialogs.Get<TreeView>(f, "tvFiles").Nodes.Add(new TreeNode(sPath));
+                Dialogs.Click(f, "btnUpFiles");
+            })
+        };
+        Dialogs.Run(() => new WebCam().UpFile(site.sUrl, "up.zip", "files", true, "", "", ""), arrFirst.Concat(arrThen).ToArray());
     }
 
     [Fact]
