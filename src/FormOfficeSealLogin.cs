@@ -25,10 +25,19 @@ namespace WebCamActiveX
 
             string sUrl=s2;
             if (sUrl[sUrl.Length - 1] != '/') sUrl += "/";
-            sUrl+=string.Format("ShowCzySeal.ashx?s={0}&p={2}&c={1}", s, HttpUtility.UrlEncode(sUserName, System.Text.Encoding.GetEncoding("gb2312")), HttpUtility.UrlEncode(txtPwd.Text, System.Text.Encoding.GetEncoding("gb2312")));
+            sUrl+=string.Format("ShowCzySeal.ashx?s={0}&c={1}", s, HttpUtility.UrlEncode(sUserName, System.Text.Encoding.GetEncoding("gb2312")));
 
-            System.Net.WebClient client = new System.Net.WebClient();
-            string msg = client.DownloadString(sUrl);
+            string msg;
+            try
+            {
+                using (System.Net.WebClient client = new System.Net.WebClient())
+                    msg = client.DownloadString(sUrl);
+            }
+            catch (System.Net.WebException ex)
+            {
+                MessageBox.Show(ex.Message);
+                return;
+            }
             if (msg == "OK") this.DialogResult = System.Windows.Forms.DialogResult.OK;
             else MessageBox.Show("密码错误");
         }

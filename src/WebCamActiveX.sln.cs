@@ -120,6 +120,7 @@ namespace WebCamActiveX
             this.Name = "FormOfficeSeal";
             this.Text = "印章选择";
             this.Load += new System.EventHandler( this.FormOfficeSeal_Load );
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler( this.FormOfficeSeal_FormClosed );
             this.panel1.ResumeLayout( false );
             this.ResumeLayout( false );
         }
@@ -135,11 +136,11 @@ namespace WebCamActiveX
 			foreach (string sItem in arrSeal)
 			{
 				string sTF = System.IO.Path.GetTempFileName();
-                System.Net.WebClient myWebClient = new System.Net.WebClient();
-                myWebClient.DownloadFile(sUploadUrl + "Seal/" + sItem, sTF);
+                using (System.Net.WebClient myWebClient = new System.Net.WebClient())
+                    myWebClient.DownloadFile(sUploadUrl + "Seal/" + sItem, sTF);
                 
-				Image img = Image.FromFile(sTF);
-				imgListSeal.Images.Add(img);
+				using (Image img = Image.FromFile(sTF))
+					imgListSeal.Images.Add(img);
 				ListViewItem item = new ListViewItem();
 				item.Tag = sTF;
 				item.ImageIndex = imgListSeal.Images.Count-1;
@@ -149,11 +150,18 @@ namespace WebCamActiveX
 
 		private void btnOK_Click(object sender, System.EventArgs e)
 		{
+			if (lvSeal.Items.Count == 0) return;
 			if (lvSeal.SelectedItems.Count == 0)
 				System.IO.File.Copy(lvSeal.Items[0].Tag.ToString(), sTmpFile, true);
 			else
 				System.IO.File.Copy(lvSeal.SelectedItems[0].Tag.ToString(), sTmpFile, true);
 			DialogResult = System.Windows.Forms.DialogResult.OK;
+		}
+
+		private void FormOfficeSeal_FormClosed(object sender, FormClosedEventArgs e)
+		{
+			foreach (ListViewItem item in lvSeal.Items)
+				System.IO.File.Delete(item.Tag.ToString());
 		}
 	}
 }

@@ -98,7 +98,7 @@ namespace WebServer
                         sReply = SaveDoc(bBody, Convert.ToInt64(query["pos"]), query["id"]);
                         break;
                     case "/ShowCzySeal.ashx":
-                        sReply = CheckSealUser(query["c"], query["p"], query["s"]);
+                        sReply = CheckSealUser(query["c"], query["s"]);
                         break;
                     default:
                         string sFile = MapPath(Uri.UnescapeDataString(sPath.TrimStart('/')));
@@ -217,17 +217,20 @@ namespace WebServer
         }
 
         /// <summary>
-        /// 印章用户:users.txt 中有"用户 密码",且 s 与 FormOfficeSealLogin 算出的散列相同
+        /// 印章用户:users.txt 中有"用户 密码",且 s 与 FormOfficeSealLogin 由该密码算出的散列相同
         /// </summary>
-        private string CheckSealUser(string sUser, string sPwd, string sHash)
+        private string CheckSealUser(string sUser, string sHash)
         {
             string sUsers = Path.Combine(sRoot, "users.txt");
-            bool bUser = File.Exists(sUsers) && Array.IndexOf(File.ReadAllLines(sUsers, Encoding.UTF8), sUser + " " + sPwd) >= 0;
-
+            string[] arrLine = File.Exists(sUsers) ? File.ReadAllLines(sUsers, Encoding.UTF8) : new string[0];
             HMACMD5 hmac = new HMACMD5(Encoding.UTF8.GetBytes("YOUR-HMAC-KEY-PLACEHOLDER"));//密钥,与客户端相同
-            string sMac = Convert.ToBase64String(hmac.ComputeHash(Encoding.UTF8.GetBytes(sUser + sPwd)));
-            string sExpect = BitConverter.ToString(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(sMac))).Replace("-", "");
-            return bUser && sHash == sExpect ? "OK" : "用户名或密码错误";
+            foreach (string sLine in arrLine)
+            {
+                if (!sLine.StartsWith(sUser + " ")) continue;
+                string sMac = Convert.ToBase64String(hmac.ComputeHash(Encoding.UTF8.GetBytes(sUser + sLine.Substring(sUser.Length + 1))));
+                if (sHash == BitConverter.ToString(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(sMac))).Replace("-", "")) return "OK";
+            }
+            return "用户名或密码错误";
         }
     }
 }

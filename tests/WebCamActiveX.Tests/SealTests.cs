@@ -1,6 +1,8 @@
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Windows.Forms;
 using WebCamActiveX;
@@ -73,5 +75,59 @@ public class SealTests
             Assert.False(bResult);
             Assert.Equal("old", File.ReadAllText(sTmpFile));
         }
+    }
+
+    [Fact]
+    public void Login_SendsTheHash_AndNotThePassword()
+    {
+        // A server of the test's own that takes any login, to read the URL the login asks for.
+        TcpListener tcp = new TcpListener(IPAddress.Loopback, 0);
+        tcp.Start();
+        string sUrl = "http://127.0.0.1:" + ((IPEndPoint)tcp.LocalEndpoint).Port + "/";
+        tcp.Stop();
+        string sRawUrl = null;
+        using (HttpListener listener = new HttpListener())
+        {
+            listener.Prefixes.Add(sUrl);
+            listener.Start();
+            listener.BeginGetContext(ar =>
+            {
+                HttpListenerContext ctx = listener.EndGetContext(ar);
+                sRawUrl = ctx.Request.RawUrl;
+                byte[] bOK = Encoding.ASCII.GetBytes("OK");
+                ctx.Response.OutputStream.Write(bOK, 0, bOK.Length);
+                ctx.Response.Close();
+            }, null);
+            Dialogs.Run(() => new WebCam().SelectSeal("张三", sUrl, Path.Combine(Site.NewDir(), "seal.gif"), ""),
+                Dialogs.On("FormOfficeSealLogin", f =>
+                {
+                    Dialogs.Get<TextBox>(f, "txtPwd").Text = "secret1";
+                    Dialogs.Click(f, "btnOK");
+                }),
+                Dialogs.On("FormOfficeSeal", f => Dialogs.Click(f, "button2")));
+        }
+
+        Assert.StartsWith("/ShowCzySeal.ashx?s=", sRawUrl);
+        Assert.DoesNotContain("secret1", sRawUrl);
+    }
+
+    [Fact]
+    public void UnreachableServer_IsReported_AndTheLoginStaysOpen()
+    {
+        string sUrl;
+        using (Site site = new Site()) sUrl = site.sUrl;
+        string sMsg = null;
+        bool bResult = true;
+        Dialogs.Run(() => bResult = new WebCam().SelectSeal("张三", sUrl, Path.Combine(Site.NewDir(), "seal.gif"), "0.gif"),
+            Dialogs.On("FormOfficeSealLogin", f =>
+            {
+                Dialogs.Get<TextBox>(f, "txtPwd").Text = "密码1";
+                Dialogs.Click(f, "btnOK");
+            }),
+            Dialogs.On("MessageBoxForm", f => { sMsg = Dialogs.MessageText(f); f.Close(); }),
+            Dialogs.On("FormOfficeSealLogin", f => Dialogs.Click(f, "button2")));
+
+        Assert.NotEmpty(sMsg);
+        Assert.False(bResult);
     }
 }
