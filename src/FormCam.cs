@@ -143,7 +143,9 @@ namespace WebCamActiveX
                         pictureBox1.Height = Convert.ToInt32(iPHeight);
                         pictureBox1.Width = Convert.ToInt32(iPWidth);
 
+                        Image imgOld = pictureBox1.Image;
                         pictureBox1.Image = NewImg;
+                        if (imgOld != null) imgOld.Dispose();
 
                         // The rotation and size are stored only after a frame is processed without
                         // error.
@@ -152,6 +154,10 @@ namespace WebCamActiveX
                     }
                     catch (System.Runtime.InteropServices.ExternalException) { }
                     catch (OutOfMemoryException) { }
+                    finally
+                    {
+                        _img.Dispose();
+                    }
                 }
             }
 		}
@@ -356,8 +362,8 @@ namespace WebCamActiveX
                 SysSet.iCutBeginY = beginY;
                 SysSet.iCutEndY = endY;
 
-                // A width or height may be negative when the area was dragged up or to the left.
-                Rectangle re = new Rectangle(beginX, beginY, endX - beginX, endY - beginY);
+                // The end point lies before the begin point when the area was dragged up or to the left.
+                Rectangle re = Rectangle.FromLTRB(Math.Min(beginX, endX), Math.Min(beginY, endY), Math.Max(beginX, endX), Math.Max(beginY, endY));
                 Graphics g = e.Graphics;
                 Pen p = new Pen(Color.Red, 1);
                 p.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
@@ -371,6 +377,7 @@ namespace WebCamActiveX
                 Region region = new Region(pictureBox1.ClientRectangle);
                 region.Xor(re);
                 g.FillRegion(sb, region);
+                p.Dispose(); sb.Dispose(); region.Dispose();
             }
         }
 
@@ -413,10 +420,10 @@ namespace WebCamActiveX
                 // set in GetImages. For example, a 1200 px tall image in a 300 px box gives 4, so
                 // box point (50, 20) becomes image point (200, 80).
                 double iRate = imgTest.Height * 1.0 / (pictureBox1.Height * 1.0);
-                int ibeginX = Convert.ToInt32(beginX * iRate);
-                int ibeginY = Convert.ToInt32(beginY * iRate);
-                int iendX = Convert.ToInt32(endX * iRate);
-                int iendY = Convert.ToInt32(endY * iRate);
+                int ibeginX = Convert.ToInt32(Math.Min(beginX, endX) * iRate);
+                int ibeginY = Convert.ToInt32(Math.Min(beginY, endY) * iRate);
+                int iendX = Convert.ToInt32(Math.Max(beginX, endX) * iRate);
+                int iendY = Convert.ToInt32(Math.Max(beginY, endY) * iRate);
 
                 // Clamps the rectangle to the image. A rectangle lying entirely outside it returns
                 // with no snapshot taken.
@@ -428,15 +435,19 @@ namespace WebCamActiveX
 
                 if (ibeginX > imgTest.Width || ibeginY > imgTest.Height ||
                     iendX < 0 || iendY < 0)
+                {
+                    imgTest2.Dispose();
                     return;
+                }
 
-                imgTest2 = (Bitmap)imgTest2.Clone(new Rectangle(ibeginX, ibeginY,
-                    iendX - ibeginX, iendY - ibeginY), imgTest2.PixelFormat);                
+                using (Bitmap imgFrame = imgTest2)
+                    imgTest2 = (Bitmap)imgFrame.Clone(new Rectangle(ibeginX, ibeginY,
+                        iendX - ibeginX, iendY - ibeginY), imgFrame.PixelFormat);
             }
 
-            // Creates a separate GDI bitmap, so the stored snapshot keeps its own pixels after the
-            // preview image is replaced on the next tick.
-            Image imgCutted = Image.FromHbitmap(imgTest2.GetHbitmap());
+            // imgTest2 is a copy with pixels of its own, so the stored snapshot keeps them after
+            // the preview image is replaced on the next tick.
+            Image imgCutted = imgTest2;
 
             // The GUID links the list view item (through Tag), the stored image and the uploaded
             // file name.
@@ -521,6 +532,7 @@ namespace WebCamActiveX
         private void tsmiDel_Click(object sender, EventArgs e)
         {
             // Removes only the list view item; the image stays in cImageList.
+            if (lvCutPic.SelectedItems.Count == 0) return;
             lvCutPic.Items.RemoveAt(lvCutPic.SelectedItems[0].Index);
         }
 
@@ -530,6 +542,7 @@ namespace WebCamActiveX
         /// <param name="rft">旋转参数</param>
         protected void RotateCutImage(RotateFlipType rft)
         {
+            if (lvCutPic.SelectedItems.Count == 0) return;
             for (int i = 0; i < cImageList.Count; i++)
             {
                 // Only the first selected item is used; the list view has MultiSelect turned off.
@@ -578,11 +591,12 @@ namespace WebCamActiveX
                 return;
             }
 
-            // The buttons are disabled so the upload cannot start twice or close the form halfway
-            // through.
+            // The buttons and the list are disabled so the upload cannot start twice, close the
+            // form halfway through or share an image with a rotation or preview.
             btnCancel.Enabled =  false;
             btnCut.Enabled = false;
             btnOK.Enabled = false;
+            lvCutPic.Enabled = false;
 
 			// The upload runs off the UI thread so the live preview and progress labels keep
 			// updating.
@@ -749,12 +763,19 @@ namespace WebCamActiveX
                 }
 
                 // The form closes only when every file has uploaded. On an exception the message
-                // goes to the status bar and the form stays open with its buttons still disabled.
+                // goes to the status bar and the buttons come back, to retry or to close.
                 CloseForm();
             }
             catch (Exception ex)
             {
                 SetLabel(tslblSingleProgress, ex.Message);
+                this.Invoke((MethodInvoker)delegate
+                {
+                    btnCancel.Enabled = true;
+                    btnCut.Enabled = true;
+                    btnOK.Enabled = true;
+                    lvCutPic.Enabled = true;
+                });
             }
 		}
 
