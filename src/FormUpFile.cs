@@ -61,6 +61,10 @@ namespace WebCamActiveX
                 {
                     SetLabel(tslblProgress, "错误:" + e.Message);
                     WriteUpLog(sLogFileName, "开始压缩0错误|" + e.ToString());
+                    SetButtonEnable(btnUpFiles, true);
+                    SetButtonEnable(btnClearFiles, true);
+                    SetButtonEnable(btnAddFiles, true);
+                    SetButtonEnable(btnAddDir, true);
                     return;
                 }
                 WriteUpLog(sLogFileName, "开始压缩0结束|myByte:" + myFileName);
@@ -70,7 +74,20 @@ namespace WebCamActiveX
                 if (sCA == "HBCA")
                 {
                     WriteUpLog(sLogFileName, "开始压缩HBCA");
-                    myFileName = this.ZipFilesDir(sSourceFiles);
+                    try
+                    {
+                        myFileName = this.ZipFilesDir(sSourceFiles);
+                    }
+                    catch (Exception e)
+                    {
+                        SetLabel(tslblProgress, "错误:" + e.Message);
+                        WriteUpLog(sLogFileName, "开始压缩HBCA错误|" + e.ToString());
+                        SetButtonEnable(btnUpFiles, true);
+                        SetButtonEnable(btnClearFiles, true);
+                        SetButtonEnable(btnAddFiles, true);
+                        SetButtonEnable(btnAddDir, true);
+                        return;
+                    }
                     WriteUpLog(sLogFileName, "开始压缩HBCA结束");
                 }
                 else
@@ -84,6 +101,7 @@ namespace WebCamActiveX
             SetLabel(tslblProgress, "开始上传...");
             WriteUpLog(sLogFileName, "开始上传0");
             WebClient myClient = new WebClient();
+            FileStream fs = null;
             try
             {
                 
@@ -125,7 +143,7 @@ namespace WebCamActiveX
 
                 #endregion
 
-                FileStream fs = new FileStream(myFileName, FileMode.Open, FileAccess.Read);
+                fs = new FileStream(myFileName, FileMode.Open, FileAccess.Read);
                 long fsLen = fs.Length;
                 WriteUpLog(sLogFileName, "开始上传文件0|" + fsLen.ToString());
                 
@@ -190,7 +208,7 @@ namespace WebCamActiveX
                         //剩余字节/当前速度=剩余时间
                         double dbRemainingTime = (fsLen - lSentSize) / (lSentSize / dbTotalSeconds);
                         TimeSpan tsRemainingTime = new TimeSpan(0, 0, Convert.ToInt32(dbRemainingTime));
-                        sRemainingTime = string.Format("{0:00}:{1:00}:{2:00}", tsRemainingTime.TotalHours, tsRemainingTime.Minutes, tsRemainingTime.Seconds);
+                        sRemainingTime = string.Format("{0:00}:{1:00}:{2:00}", (int)tsRemainingTime.TotalHours, tsRemainingTime.Minutes, tsRemainingTime.Seconds);
                     }
                     if (d > 10) lstSpeed.Add(d);
                     decimal dbAvgSpeed = 0;
@@ -254,20 +272,6 @@ namespace WebCamActiveX
                 string sZipFileName = Path.Combine(sRootDir, sfilefullname);
                 string sFileNameNoEx = Path.Combine(Path.GetDirectoryName(sZipFileName), Path.GetFileNameWithoutExtension(sZipFileName));
                 SvrUnZip(sZipFileName, sFileNameNoEx, sBaseUrl);
-                if (myFileName != sSourceFiles[0])
-                {
-                    //删除临时的压缩文件
-                    WriteUpLog(sLogFileName, "开始删除临时文件|" + myFileName);
-                    try
-                    {
-                        File.Delete(myFileName);
-                        WriteUpLog(sLogFileName, "开始删除临时文件|成功");
-                    }
-                    catch(Exception ex)
-                    {
-                        WriteUpLog(sLogFileName, "开始删除临时文件|失败" + ex.Message);
-                    }
-                }
                 ShowMsg("上传完毕");
                 CloseForm();
 
@@ -282,7 +286,22 @@ namespace WebCamActiveX
             }
             finally
             {
+                if (fs != null) fs.Close();
                 myClient.Dispose();
+                if (myFileName != sSourceFiles[0])
+                {
+                    //删除临时的压缩文件
+                    WriteUpLog(sLogFileName, "开始删除临时文件|" + myFileName);
+                    try
+                    {
+                        File.Delete(myFileName);
+                        WriteUpLog(sLogFileName, "开始删除临时文件|成功");
+                    }
+                    catch(Exception ex)
+                    {
+                        WriteUpLog(sLogFileName, "开始删除临时文件|失败" + ex.Message);
+                    }
+                }
             }
         }
         /// <summary>
@@ -371,7 +390,8 @@ namespace WebCamActiveX
             }
             oXmlDoc.AppendChild(oXmlNodeRoot);
             byte[] bDataAll = BestRSA.NewRSAEncrypt(Encoding.GetEncoding("gb2312").GetBytes(oXmlDoc.OuterXml));
-            byte[] bTemp = myClient.UploadData(sUrl, bDataAll);
+            byte[] bTemp;
+            using (myClient) bTemp = myClient.UploadData(sUrl, bDataAll);
             return Encoding.GetEncoding("gb2312").GetString(bTemp);
         }
         /// <summary>
@@ -419,22 +439,29 @@ namespace WebCamActiveX
                     Entry.DateTime = DateTime.Now;
                     Entry.Size = Fi.Length;
                     ZipStream.PutNextEntry(Entry);
-                    int Count = 0;
-                    FileStream Fs = File.OpenRead(lstFiles[i]);
-                    int BytesRead;
-                    do
+                    long Count = 0;
+                    using (FileStream Fs = File.OpenRead(lstFiles[i]))
                     {
-                        BytesRead = Fs.Read(Buffer, 0, Buffer.Length);
-                        ZipStream.Write(Buffer, 0, BytesRead);
-                        Count++;
-                        SetLabel(tslblProgress, string.Format("压缩文件{0}:{1}",
-                            Path.GetFileName(Fi.FullName), Fi.Length - (Count * BytesRead)));
+                        int BytesRead;
+                        do
+                        {
+                            BytesRead = Fs.Read(Buffer, 0, Buffer.Length);
+                            ZipStream.Write(Buffer, 0, BytesRead);
+                            Count += BytesRead;
+                            SetLabel(tslblProgress, string.Format("压缩文件{0}:{1}",
+                                Path.GetFileName(Fi.FullName), Fi.Length - Count));
+                        }
+                        while (BytesRead > 0);
                     }
-                    while (BytesRead > 0);
-                    Fs.Close();
                 }
                 ZipStream.Finish();
                 ZipStream.Close();
+            }
+            catch
+            {
+                ZipFile.Close();
+                File.Delete(sTempFileName);
+                throw;
             }
             finally
             {
@@ -532,8 +559,8 @@ namespace WebCamActiveX
             if (openFileDialog.ShowDialog() == DialogResult.OK)
             {
                 foreach (string sFileName in openFileDialog.FileNames)
-                    if (tvFiles.Nodes.IndexOf(new TreeNode(sFileName)) == -1)
-                        tvFiles.Nodes.Add(new TreeNode(sFileName));
+                    if (!tvFiles.Nodes.ContainsKey(sFileName))
+                        tvFiles.Nodes.Add(sFileName, sFileName);
                 //---如果不能启动选择目录,则直接上传
                 if (!this.bEnableSelDir) btnUpFiles_Click(null, null);
                 return true;
@@ -555,8 +582,8 @@ namespace WebCamActiveX
             FolderBrowserDialog dlg = new FolderBrowserDialog();
             if (dlg.ShowDialog() == DialogResult.OK)
             {
-                if (tvFiles.Nodes.IndexOf(new TreeNode(dlg.SelectedPath)) == -1)
-                    tvFiles.Nodes.Add(new TreeNode(dlg.SelectedPath));
+                if (!tvFiles.Nodes.ContainsKey(dlg.SelectedPath))
+                    tvFiles.Nodes.Add(dlg.SelectedPath, dlg.SelectedPath);
             }
         }
 

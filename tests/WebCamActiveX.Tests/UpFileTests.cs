@@ -11,7 +11,7 @@ public class UpFileTests
     /// Opens FormUpFile through the control with folders allowed. The system folder dialog is
     /// cancelled, and the test fills the list itself as AddFiles does, then uploads it.
     /// </summary>
-    private static void UpFile(Site site, string[] arrPath, params Dialogs.Step[] arrThen)
+    private static void UpFile(Site site, string[] arrPath, string sFileExt, string sCA, params Dialogs.Step[] arrThen)
     {
         Dialogs.Step[] arrFirst =
         {
@@ -23,7 +23,7 @@ public class UpFileTests
                 Dialogs.Click(f, "btnUpFiles");
             })
         };
-        Dialogs.Run(() => new WebCam().UpFile(site.sUrl, "up.zip", "files", true, "", "", ""), arrFirst.Concat(arrThen).ToArray());
+        Dialogs.Run(() => new WebCam().UpFile(site.sUrl, "up.zip", "files", true, sFileExt, "", sCA), arrFirst.Concat(arrThen).ToArray());
     }
 
     [Fact]
@@ -38,7 +38,7 @@ public class UpFileTests
             File.WriteAllText(Path.Combine(sDir, "b.txt"), "说明");
             string sMsg = null;
 
-            UpFile(site, new string[] { Path.Combine(sDir, "a.bin"), Path.Combine(sDir, "b.txt") },
+            UpFile(site, new string[] { Path.Combine(sDir, "a.bin"), Path.Combine(sDir, "b.txt") }, "", "",
                 Dialogs.On("MessageBoxForm", f => { sMsg = Dialogs.MessageText(f); f.Close(); }));
 
             Assert.Equal("上传完毕", sMsg);
@@ -57,7 +57,7 @@ public class UpFileTests
             File.WriteAllText(Path.Combine(sDocs, "a.txt"), "甲");
             File.WriteAllText(Path.Combine(sDocs, "sub", "b.txt"), "乙");
 
-            UpFile(site, new string[] { sDocs }, Dialogs.On("MessageBoxForm", f => f.Close()));
+            UpFile(site, new string[] { sDocs }, "", "", Dialogs.On("MessageBoxForm", f => f.Close()));
 
             Assert.Equal("甲", File.ReadAllText(Path.Combine(site.sRoot, "files/up/docs/a.txt")));
             Assert.Equal("乙", File.ReadAllText(Path.Combine(site.sRoot, "files/up/docs/sub/b.txt")));
@@ -76,7 +76,7 @@ public class UpFileTests
             string sMsg = null;
             bool bEnabled = false;
 
-            UpFile(site, new string[] { sFile },
+            UpFile(site, new string[] { sFile }, "", "",
                 Dialogs.On("MessageBoxForm", f => { sMsg = Dialogs.MessageText(f); f.Close(); }),
                 Dialogs.On("FormUpFile", f =>
                 {
@@ -86,6 +86,23 @@ public class UpFileTests
 
             Assert.Contains("\r\n6", sMsg);
             Assert.True(bEnabled);
+        }
+    }
+
+    [Fact]
+    public void HbcaZipError_IsShown_AndTheButtonsComeBack()
+    {
+        using (Site site = new Site())
+        {
+            string sLabel = null;
+            UpFile(site, new string[] { Path.Combine(Site.NewDir(), "missing.txt") }, ".txt", "HBCA",
+                Dialogs.On("FormUpFile", f =>
+                {
+                    sLabel = ((StatusStrip)Dialogs.Get<Control>(f, "statusStrip1")).Items["tslblProgress"].Text;
+                    f.Close();
+                }, f => Dialogs.Get<Button>(f, "btnUpFiles").Enabled));
+
+            Assert.StartsWith("错误:", sLabel);
         }
     }
 }
