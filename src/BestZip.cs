@@ -21,35 +21,44 @@ namespace WebCamActiveX
             int TheCompressionRatio = 9;
             int size = 4096;//4K
             // 定义压缩文件对象
-            ZipOutputStream ZipStream = new ZipOutputStream(File.Create(sZipFile));
-            ZipStream.SetLevel(TheCompressionRatio);
-            byte[] buffer = new byte[size];
-
-            FileInfo fi = new FileInfo(sSourceFile);
-            //文件名
-            ZipEntry entry = new ZipEntry(Path.GetFileName(sSourceFile));
-            entry.DateTime = System.DateTime.Now;
-            // The entry declares the uncompressed size up front, so the bytes copied below must
-            // add up to this length.
-            entry.Size = fi.Length;
-            ZipStream.PutNextEntry(entry);
-            //打开待压缩文件
-            FileStream fs = File.OpenRead(sSourceFile);
-
-            while (true)
+            FileStream fsZip = File.Create(sZipFile);
+            ZipOutputStream ZipStream = new ZipOutputStream(fsZip);
+            try
             {
-                // Read returns 0 only at end of file; the zero-length write on that last pass adds
-                // nothing.
-                int sizeRead = fs.Read(buffer, 0, buffer.Length);
-                ZipStream.Write(buffer, 0, sizeRead);
-                if (sizeRead <= 0) break;
-            }
-            //关闭待压缩文件
-            fs.Close();
+                ZipStream.SetLevel(TheCompressionRatio);
+                byte[] buffer = new byte[size];
 
-            //关闭压缩文件
-            ZipStream.Finish();
-            ZipStream.Close();
+                FileInfo fi = new FileInfo(sSourceFile);
+                //文件名
+                ZipEntry entry = new ZipEntry(Path.GetFileName(sSourceFile));
+                entry.DateTime = System.DateTime.Now;
+                // The entry declares the uncompressed size up front, so the bytes copied below must
+                // add up to this length.
+                entry.Size = fi.Length;
+                ZipStream.PutNextEntry(entry);
+                //打开待压缩文件
+                using (FileStream fs = File.OpenRead(sSourceFile))
+                {
+                    while (true)
+                    {
+                        // Read returns 0 only at end of file; the zero-length write on that last
+                        // pass adds nothing.
+                        int sizeRead = fs.Read(buffer, 0, buffer.Length);
+                        ZipStream.Write(buffer, 0, sizeRead);
+                        if (sizeRead <= 0) break;
+                    }
+                }
+
+                //关闭压缩文件
+                ZipStream.Finish();
+                ZipStream.Close();
+            }
+            catch
+            {
+                // Closing ZipStream would finish the entry and hide the error, so only the file closes.
+                fsZip.Close();
+                throw;
+            }
         }
 
         /// <summary>
@@ -62,34 +71,43 @@ namespace WebCamActiveX
             int TheCompressionRatio = 9;
             int size = 4096;//4K
             // 定义压缩文件对象
-            ZipOutputStream ZipStream = new ZipOutputStream(File.Create(sZipFile));
-            ZipStream.SetLevel(TheCompressionRatio);
-            byte[] buffer = new byte[size];
-            // Each file becomes one entry named by its file name alone, without folders.
-            for (int i = 0; i < sSourceFiles.Length; i++)
+            FileStream fsZip = File.Create(sZipFile);
+            ZipOutputStream ZipStream = new ZipOutputStream(fsZip);
+            try
             {
-                FileInfo fi = new FileInfo(sSourceFiles[i]);
-                //文件名
-                ZipEntry entry = new ZipEntry(Path.GetFileName(sSourceFiles[i]));
-                entry.DateTime = System.DateTime.Now;
-                entry.Size = fi.Length;
-                ZipStream.PutNextEntry(entry);
-                //打开待压缩文件
-                FileStream fs = File.OpenRead(sSourceFiles[i]);
-
-                while (true)
+                ZipStream.SetLevel(TheCompressionRatio);
+                byte[] buffer = new byte[size];
+                // Each file becomes one entry named by its file name alone, without folders.
+                for (int i = 0; i < sSourceFiles.Length; i++)
                 {
-                    int sizeRead = fs.Read(buffer, 0, buffer.Length);
-                    ZipStream.Write(buffer, 0, sizeRead);
-                    if (sizeRead <= 0) break;
+                    FileInfo fi = new FileInfo(sSourceFiles[i]);
+                    //文件名
+                    ZipEntry entry = new ZipEntry(Path.GetFileName(sSourceFiles[i]));
+                    entry.DateTime = System.DateTime.Now;
+                    entry.Size = fi.Length;
+                    ZipStream.PutNextEntry(entry);
+                    //打开待压缩文件
+                    using (FileStream fs = File.OpenRead(sSourceFiles[i]))
+                    {
+                        while (true)
+                        {
+                            int sizeRead = fs.Read(buffer, 0, buffer.Length);
+                            ZipStream.Write(buffer, 0, sizeRead);
+                            if (sizeRead <= 0) break;
+                        }
+                    }
                 }
-                //关闭待压缩文件
-                fs.Close();
-            }
 
-            //关闭压缩文件
-            ZipStream.Finish();
-            ZipStream.Close();
+                //关闭压缩文件
+                ZipStream.Finish();
+                ZipStream.Close();
+            }
+            catch
+            {
+                // Closing ZipStream would finish the entry and hide the error, so only the file closes.
+                fsZip.Close();
+                throw;
+            }
         }
         /// <summary>
         /// 压缩多个文件(返回文件字节串，不生成物理文件)
@@ -115,18 +133,17 @@ namespace WebCamActiveX
                 entry.Size = fi.Length;
                 ZipStream.PutNextEntry(entry);
                 //打开待压缩文件
-                FileStream fs = File.Open(sSourceFiles[i], FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-
-                // The source was opened with FileShare.ReadWrite, so a file another program still
-                // holds open for writing can be read.
-                while (true)
+                using (FileStream fs = File.Open(sSourceFiles[i], FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
-                    int sizeRead = fs.Read(buffer, 0, buffer.Length);
-                    ZipStream.Write(buffer, 0, sizeRead);
-                    if (sizeRead <= 0) break;
+                    // The source was opened with FileShare.ReadWrite, so a file another program
+                    // still holds open for writing can be read.
+                    while (true)
+                    {
+                        int sizeRead = fs.Read(buffer, 0, buffer.Length);
+                        ZipStream.Write(buffer, 0, sizeRead);
+                        if (sizeRead <= 0) break;
+                    }
                 }
-                //关闭待压缩文件
-                fs.Close();
             }
 
             //关闭压缩文件
@@ -147,11 +164,12 @@ namespace WebCamActiveX
         {
             // The archive must already exist; BeginUpdate/CommitUpdate rewrite it with the new
             // entry stored under sFileName.
-            ICSharpCode.SharpZipLib.Zip.ZipFile zp = new ICSharpCode.SharpZipLib.Zip.ZipFile(sZipFile);
-            zp.BeginUpdate();
-            zp.Add(sSourceFile, sFileName);
-            zp.CommitUpdate();
-            zp.Close();
+            using (ICSharpCode.SharpZipLib.Zip.ZipFile zp = new ICSharpCode.SharpZipLib.Zip.ZipFile(sZipFile))
+            {
+                zp.BeginUpdate();
+                zp.Add(sSourceFile, sFileName);
+                zp.CommitUpdate();
+            }
         }
         /// <summary>
         /// 解压缩文件(返回字节串，不生成物理文件)
@@ -161,17 +179,25 @@ namespace WebCamActiveX
         public static byte[] UnZip2Bytes(string sZipFile)
         {
             ZipInputStream ZipStream = new ZipInputStream(File.OpenRead(sZipFile));
-            // Only the first entry is read; any further entries are ignored.
-            ZipEntry theEntry = ZipStream.GetNextEntry();
             MemoryStream MemoryStream = new MemoryStream(); //Read and Write the decompressed data...
-            int size = 2048; byte[] data = new byte[2048];
-            while (true)
+            try
             {
-                size = ZipStream.Read(data, 0, data.Length);
-                if (size > 0)
-                    MemoryStream.Write(data, 0, size);
-                else
-                    break;
+                // Only the first entry is read; any further entries are ignored.
+                ZipEntry theEntry = ZipStream.GetNextEntry();
+                int size = 2048; byte[] data = new byte[2048];
+                while (true)
+                {
+                    size = ZipStream.Read(data, 0, data.Length);
+                    if (size > 0)
+                        MemoryStream.Write(data, 0, size);
+                    else
+                        break;
+                }
+            }
+            catch
+            {
+                ZipStream.Close();
+                throw;
             }
 
             // The int cast below limits the result to what a single byte array can hold.

@@ -848,7 +848,7 @@ namespace WebCamActiveX
 
                         decimal ulSpeed = 0;
                         if (tstmp.TotalSeconds > 0)
-                            ulSpeed = Convert.ToDecimal(count / 1024 / tstmp.TotalSeconds);
+                            ulSpeed = Convert.ToDecimal(count / 1024.0 / tstmp.TotalSeconds);
 
                         // Percentage counts bytes already answered by the server, so it reaches
                         // 100 only after the last chunk is sent.

@@ -140,10 +140,10 @@ namespace WebCamActiveX
         private void ResetMenuBar()
         {
             wordType = System.Type.GetTypeFromProgID("Word.Application");
-            oWord = Activator.CreateInstance(wordType);
-            object commandBars = wordType.InvokeMember("CommandBars", System.Reflection.BindingFlags.GetProperty, null, oWord, new object[] { "Standard" });
+            object oWordReset = Activator.CreateInstance(wordType);
+            object commandBars = wordType.InvokeMember("CommandBars", System.Reflection.BindingFlags.GetProperty, null, oWordReset, new object[] { "Standard" });
             commandBars.GetType().InvokeMember("Reset", System.Reflection.BindingFlags.InvokeMethod, null, commandBars, null);
-            wordType.InvokeMember("Quit", System.Reflection.BindingFlags.InvokeMethod, null, oWord, new object[] { });
+            wordType.InvokeMember("Quit", System.Reflection.BindingFlags.InvokeMethod, null, oWordReset, new object[] { });
         }
 
         /// <summary>
@@ -156,8 +156,7 @@ namespace WebCamActiveX
                 FileInfo fi = new FileInfo(sTempFileName);
                 if (dtTempFile != fi.LastWriteTime)
                 {
-                    UploadFileToServer(sTempFileName);
-                    dtTempFile = fi.LastWriteTime;
+                    if (UploadFileToServer(sTempFileName)) dtTempFile = fi.LastWriteTime;
                 }
                 if (!FindOffice())
                 {
@@ -168,7 +167,7 @@ namespace WebCamActiveX
             Tools.trdCloseForm(this);
         }
 
-        private void UploadFileToServer(string _FileName)
+        private bool UploadFileToServer(string _FileName)
         {
             Tools.trdLabel(lblProgress, "开始上传文件",this);
             WebClient c = new WebClient();
@@ -216,7 +215,7 @@ namespace WebCamActiveX
                     bytes += got;
 
                     decimal speed = 0;
-                    if (ts1.TotalSeconds > 0) speed = Convert.ToDecimal(got / 1024 / ts1.TotalSeconds);
+                    if (ts1.TotalSeconds > 0) speed = Convert.ToDecimal(got / 1024.0 / ts1.TotalSeconds);
 
                     decimal progress = ((decimal)bytes) * 100 / (decimal)filesize;
                     string s = "00:00:00";
@@ -250,10 +249,12 @@ namespace WebCamActiveX
                 if (msg != "1") throw new Exception(msg);
 
                 Tools.trdLabel(lblProgress, "上传完毕",this);
+                return true;
             }
             catch (Exception ex)
             {
                 Tools.trdShowMsg(ex.ToString(), this);
+                return false;
             }
             finally
             {
@@ -282,6 +283,12 @@ namespace WebCamActiveX
         System.ComponentModel.AsyncCompletedEventArgs e)
         {
             /*下载保存完成处理代码,如果打开文件就启动*/
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+                this.Close();
+                return;
+            }
             if (!bOfficeDownOver)
             {
                 OpenOffice(sTempFileName);

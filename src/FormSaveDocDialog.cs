@@ -36,7 +36,7 @@ namespace WebCamActiveX
 
         /// <summary>
         /// Builds the upload package as an XML file; on any error the message is shown and
-        /// sUploadFile stays unset.
+        /// sUploadFile is left unset, so the dialog only offers to close.
         /// </summary>
         public FormSaveDocDialog(string _sUploadUrl, string sID, string sKeyMac, string sGetRevCount,
             string sSaveTmpFile, string signedData, string sSKI, string username)
@@ -108,6 +108,7 @@ namespace WebCamActiveX
             catch (Exception ex)
             {
                 MessageBox.Show("1:" + ex.ToString());
+                sUploadFile = null;
             }
 
 
@@ -142,8 +143,6 @@ namespace WebCamActiveX
                 SetButtonEnable(btnClose, false);
                 SetLabel(tslblProgress, "Begin");
 
-                WebClient c = new WebClient();
-
                 // A new id is made on every run, so a re-upload starts a fresh file on the server
                 // from position 0.
                 string sTempFileName = string.Format("~{0}.xml", Guid.NewGuid().ToString("N"));
@@ -151,6 +150,7 @@ namespace WebCamActiveX
                 #region 方法2(自动拆分文件，分次上传)
                 //打开上传文件
                 FileStream fs = new FileStream(sUploadFile, FileMode.Open, FileAccess.Read);
+                WebClient c = new WebClient();
                 try
                 {
                     #region
@@ -200,9 +200,8 @@ namespace WebCamActiveX
                         iTimeSpanSeconds = DateTime.Now.Subtract(beginDateTime).TotalSeconds;
                         position = position + readbyte;
                         decimal decKBS = 0;
-                        // Integer division by 1024 first: 3 MB sent in 2 s gives 3072 / 2 = 1536
-                        // KB/s; under 1 KB sent gives 0 and the time left shows dashes.
-                        if (iTimeSpanSeconds > 0) decKBS = Convert.ToDecimal(position / 1024 / iTimeSpanSeconds);
+                        // 3 MB sent in 2 s gives 3072 / 2 = 1536 KB/s.
+                        if (iTimeSpanSeconds > 0) decKBS = Convert.ToDecimal(position / 1024.0 / iTimeSpanSeconds);
                         decimal decprocess = Convert.ToDecimal(position) * 100.0M / totallen;
                         string sTimeSpan = "00:00:00";
                         if (decKBS == 0) sTimeSpan = "--:--:--";
@@ -212,7 +211,7 @@ namespace WebCamActiveX
                             // leaves 4 MB / 0.5 MB/s = 8 s.
                             double iSeconds = (totallen - position) / (position / iTimeSpanSeconds);
                             TimeSpan t = new TimeSpan(0, 0, Convert.ToInt32(iSeconds));
-                            sTimeSpan = string.Format("{0:00}:{1:00}:{2:00}", t.TotalHours, t.Minutes, t.Seconds);
+                            sTimeSpan = string.Format("{0:00}:{1:00}:{2:00}", (int)t.TotalHours, t.Minutes, t.Seconds);
                         }
                         //监测均衡处理
                         double iKJ = 0;
@@ -262,6 +261,8 @@ namespace WebCamActiveX
             catch (Exception ex)
             {
                 ShowMsg("3:" + ex.Message);
+                SetButtonEnable(btnReUp, true);
+                SetButtonEnable(btnClose, true);
             }
         }
         #endregion
@@ -319,7 +320,8 @@ namespace WebCamActiveX
         }
         private void FormSaveDocDialog_Load(object sender, EventArgs e)
         {
-            myUpFile();
+            if (sUploadFile == null) btnClose.Enabled = true;
+            else myUpFile();
         }
         private void c_UploadProgress(object sender, System.Net.UploadProgressChangedEventArgs e)
         {

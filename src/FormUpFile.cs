@@ -197,7 +197,7 @@ namespace WebCamActiveX
 
                     lSentSize += i;
                     decimal d = 0;
-                    if (ts.TotalSeconds > 0) d = Convert.ToDecimal(i / 1024 / ts.TotalSeconds);
+                    if (ts.TotalSeconds > 0) d = Convert.ToDecimal(i / 1024.0 / ts.TotalSeconds);
 
                     decimal dbPercent = ((decimal)lSentSize * (decimal)100.0 / fsLen);
                     string sRemainingTime = "00:00:00";

@@ -116,6 +116,10 @@ namespace WebCamActiveX
             {
                 return DefaultValue;
             }
+            finally
+            {
+                if (_reg != null) _reg.Close();
+            }
         }
         private static void SetValue(string sKey, object oValue)
         {

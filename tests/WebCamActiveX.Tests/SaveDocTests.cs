@@ -106,4 +106,19 @@ public class SaveDocTests
             Assert.True(bReUp);
         }
     }
+
+    [Fact]
+    public void MissingDocument_IsShown_AndTheDialogOnlyCloses()
+    {
+        using (Site site = new Site())
+        {
+            string sMsg = null;
+            string sButton = SaveDoc(site, Path.Combine(Site.NewDir(), "missing.doc"), null, null,
+                Dialogs.On("MessageBoxForm", f => { sMsg = Dialogs.MessageText(f); f.Close(); }));
+
+            Assert.StartsWith("1:", sMsg);
+            Assert.Equal("关闭", sButton);
+            Assert.Empty(Directory.GetFiles(site.sRoot));
+        }
+    }
 }
