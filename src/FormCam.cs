@@ -412,6 +412,8 @@ namespace WebCamActiveX
         private void CutImage()
         {
             Image imgTest = pictureBox1.Image;
+            // No frame has come from the camera yet, so there is nothing to take.
+            if (imgTest == null) return;
             Bitmap imgTest2 = new Bitmap(imgTest);
 
             if (bDraw)

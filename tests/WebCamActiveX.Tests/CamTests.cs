@@ -70,6 +70,18 @@ public class CamTests
     }
 
     [Fact]
+    public void Snapshot_BeforeTheFirstFrame_TakesNothing()
+    {
+        using (FormCam frm = new FormCam("http://127.0.0.1/", "photos.xml", "photos"))
+        {
+            Assert.NotEqual(IntPtr.Zero, frm.Handle);
+            Snap(frm);
+
+            Assert.Empty(Dialogs.Get<ListView>(frm, "lvCutPic").Items);
+        }
+    }
+
+    [Fact]
     public void ListMenu_WithNothingSelected_LeavesTheSnapshots()
     {
         using (FormCam frm = NewCam("http://127.0.0.1/"))
