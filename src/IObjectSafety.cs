@@ -9,7 +9,7 @@ namespace WebCamActiveX
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IObjectSafety
     {
-        void GetInterfacceSafyOptions(int riid,
+        void GetInterfaceSafetyOptions(int riid,
                                          out int pdwSupportedOptions,
                                          out int pdwEnabledOptions);
         void SetInterfaceSafetyOptions(int riid,

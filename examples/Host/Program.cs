@@ -14,7 +14,7 @@ namespace Host
         {
             WebCam ctl = new WebCam();
             int iSupported, iEnabled;
-            ((IObjectSafety)ctl).GetInterfacceSafyOptions(0, out iSupported, out iEnabled);
+            ((IObjectSafety)ctl).GetInterfaceSafetyOptions(0, out iSupported, out iEnabled);
             Console.WriteLine("IObjectSafety: supported {0}, enabled {1}", iSupported, iEnabled);
 
             MethodInfo mi = typeof(WebCam).GetMethod(args[0]);

@@ -7,7 +7,7 @@ public class WebCamTests
     public void Control_IsSafeForUntrustedCallersAndData()
     {
         int iSupported, iEnabled;
-        ((IObjectSafety)new WebCam()).GetInterfacceSafyOptions(0, out iSupported, out iEnabled);
+        ((IObjectSafety)new WebCam()).GetInterfaceSafetyOptions(0, out iSupported, out iEnabled);
         Assert.Equal(3, iSupported);
         Assert.Equal(3, iEnabled);
     }
