@@ -7,11 +7,11 @@ namespace WebCamActiveX
     public partial class FormOfficeSealLogin : Form
     {
         private string sUserName;
-        private string s2;
-        public FormOfficeSealLogin(string _UserName,string _s2)
+        private string sBaseUrl;
+        public FormOfficeSealLogin(string _UserName,string _sBaseUrl)
         {
             sUserName = _UserName;
-            s2 = _s2;
+            sBaseUrl = _sBaseUrl;
             InitializeComponent();
         }
 
@@ -23,7 +23,7 @@ namespace WebCamActiveX
 
             string s = System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(Convert.ToBase64String(ComputedHash), "md5");
 
-            string sUrl=s2;
+            string sUrl=sBaseUrl;
             if (sUrl[sUrl.Length - 1] != '/') sUrl += "/";
             sUrl+=string.Format("ShowCzySeal.ashx?s={0}&c={1}", s, HttpUtility.UrlEncode(sUserName, System.Text.Encoding.GetEncoding("gb2312")));
 
