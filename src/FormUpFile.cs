@@ -106,7 +106,7 @@ namespace WebCamActiveX
             {
                 
                 //----重试次数.出现错误可以重试多少次
-                int iRelation = 5;
+                int iRetryCount = 5;
 
                 //----------------------------------------------------发送文件名
                 string sFileName = Guid.NewGuid().ToString("N");
@@ -133,7 +133,7 @@ namespace WebCamActiveX
                     catch (Exception e)
                     {
                         sErrMsg += string.Format("{0}{1}\r\n", iNowCount, e.Message);
-                        if (iNowCount > iRelation) throw new Exception(sErrMsg);
+                        if (iNowCount > iRetryCount) throw new Exception(sErrMsg);
                         SetLabel(tslblProgress, string.Format("B:{0}{1}", iNowCount, e.Message));
                         Thread.Sleep(1000);
                     }
@@ -186,7 +186,7 @@ namespace WebCamActiveX
                         catch (Exception e)
                         {
                             sErrMsg += string.Format("{0}{1}\r\n", iNowCount, e.Message);
-                            if (iNowCount > iRelation) throw new Exception(sErrMsg);
+                            if (iNowCount > iRetryCount) throw new Exception(sErrMsg);
                             SetLabel(tslblProgress, string.Format("U:{0}{1}", iNowCount, e.Message));
                             Thread.Sleep(1000);
                         }
@@ -260,7 +260,7 @@ namespace WebCamActiveX
                     catch (Exception e)
                     {
                         sErrMsg += string.Format("{0}{1}\r\n", iNowCount, e.Message);
-                        if (iNowCount > iRelation) throw new Exception(sErrMsg);
+                        if (iNowCount > iRetryCount) throw new Exception(sErrMsg);
                         SetLabel(tslblProgress, string.Format("E:{0}{1}", iNowCount, e.Message));
                         Thread.Sleep(1000);
                     }
