@@ -801,7 +801,7 @@ namespace WebCamActiveX
                     // sits at offset 32.
                     byte[] barrTmp = new byte[barrRequestId.Length + 1 + barrRequestIdCt.Length];
                     Array.Copy(barrRequestId, 0, barrTmp, 0, barrRequestId.Length);
-                    barrTmp[barrRequestId.Length] = 0x01;
+                    barrTmp[barrRequestId.Length] = (byte)Tools.CommandCollection.Start;
                     Array.Copy(barrRequestIdCt, 0, barrTmp, barrRequestId.Length + 1, barrRequestIdCt.Length);
 
                     //将随机数发送至服务器
@@ -833,7 +833,7 @@ namespace WebCamActiveX
                         // buffer.
                         byte[] barrInfo2 = new byte[count + barrRequestId.Length + 1];
                         Array.Copy(barrRequestId, 0, barrInfo2, 0, barrRequestId.Length);
-                        barrInfo2[barrRequestId.Length] = 0x02;
+                        barrInfo2[barrRequestId.Length] = (byte)Tools.CommandCollection.Content;
                         Array.Copy(content, 0, barrInfo2, barrRequestId.Length + 1, count);
 
                         //发送上传请求
@@ -906,7 +906,7 @@ namespace WebCamActiveX
                         //99加密
                         byte[] barrInfo2 = new byte[barrRequestId.Length + 1 + byOverInfo.Length];
                         Array.Copy(barrRequestId, 0, barrInfo2, 0, barrRequestId.Length);
-                        barrInfo2[barrRequestId.Length] = 9;
+                        barrInfo2[barrRequestId.Length] = (byte)Tools.CommandCollection.End;
                         Array.Copy(byOverInfo, 0, barrInfo2, barrRequestId.Length + 1, byOverInfo.Length);
 
                         //发送上传请求

@@ -114,7 +114,7 @@ namespace WebCamActiveX
                 byte[] bSign = BestRSA.NewRSAEncrypt(bFileName);
                 byte[] buff = new byte[bFileName.Length + 1 + bSign.Length];
                 Array.Copy(bFileName, 0, buff, 0, bFileName.Length);
-                buff[bFileName.Length] = 1;
+                buff[bFileName.Length] = (byte)Tools.CommandCollection.Start;
                 Array.Copy(bSign, 0, buff, bFileName.Length + 1, bSign.Length);
                 #region 发送文件名
                 WriteUpLog(sLogFileName, "开始上传文件头0");
@@ -167,7 +167,7 @@ namespace WebCamActiveX
                     //加头
                     byte[] bDataAll = new byte[i + bFileName.Length + 1];
                     Array.Copy(bFileName, 0, bDataAll, 0, bFileName.Length);
-                    bDataAll[bFileName.Length] = 2;
+                    bDataAll[bFileName.Length] = (byte)Tools.CommandCollection.Content;
                     Array.Copy(buffer, 0, bDataAll, bFileName.Length + 1, i);
 
                     #region 发送
@@ -241,7 +241,7 @@ namespace WebCamActiveX
                 Array.Copy(bFileName, 0, bDataAll_over, 0, bFileName.Length);
 
                 //传递事务属性
-                bDataAll_over[bFileName.Length] = 9;
+                bDataAll_over[bFileName.Length] = (byte)Tools.CommandCollection.End;
                 
                 Array.Copy(overByte, 0, bDataAll_over, bFileName.Length+1, overByte.Length);
                 #region
