@@ -73,10 +73,10 @@ namespace WebCamActiveX
 
             int iUSBIndex = 0;
             int x = 0;
-            int y = 352;
+            int w = 352;
             int h = 288;
             // The capture device draws into panelPreview, which is a 1x1 panel, using USB index 0.
-            pick = new Pick(this.panelPreview.Handle, iUSBIndex, x, y, h);
+            pick = new Pick(this.panelPreview.Handle, iUSBIndex, x, w, h);
             pick.Start();
 			timer1.Enabled = true;
 		}
@@ -659,10 +659,10 @@ namespace WebCamActiveX
             {
                 keyBytes[i] = byte.Parse(key.Substring(i * 2, 2), System.Globalization.NumberStyles.HexNumber);
             }
-            System.Security.Cryptography.HMACMD5 des = new System.Security.Cryptography.HMACMD5();
-            des.Key = keyBytes;
+            System.Security.Cryptography.HMACMD5 hmac = new System.Security.Cryptography.HMACMD5();
+            hmac.Key = keyBytes;
             byte[] barrImage2 = System.Text.Encoding.UTF8.GetBytes(sParam);
-            byte[] barrInfo = des.ComputeHash(barrImage2);
+            byte[] barrInfo = hmac.ComputeHash(barrImage2);
 
             //加密授权签名
             byte[] barrSign = BestRSA.NewRSAEncrypt(barrInfo);
