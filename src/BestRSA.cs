@@ -51,8 +51,7 @@ namespace WebCamActiveX
 			int outputBlockSize = cipherTextSize - 11;
 
 			byte[] dataToEncryptByteArray = new Byte[outputBlockSize];
-			byte[] byteData = bytEncrypt;
-			MemoryStream msInput = new MemoryStream(byteData);
+			MemoryStream msInput = new MemoryStream(bytEncrypt);
 			MemoryStream msOutput = new MemoryStream();
 			int readLen = msInput.Read(dataToEncryptByteArray, 0, outputBlockSize);
 			while (readLen > 0)

@@ -449,14 +449,13 @@ namespace WebCamActiveX
 
             // imgTest2 is a copy with pixels of its own, so the stored snapshot keeps them after
             // the preview image is replaced on the next tick.
-            Image imgCutted = imgTest2;
 
             // The GUID links the list view item (through Tag), the stored image and the uploaded
             // file name.
             string sGuid = Guid.NewGuid().ToString();
 
-            cImageList.Add(new cutImageClass(sGuid, imgCutted));
-            imgList.Images.Add(imgCutted);
+            cImageList.Add(new cutImageClass(sGuid, imgTest2));
+            imgList.Images.Add(imgTest2);
             ListViewItem lvItem = new ListViewItem();
             lvItem.Tag = sGuid;
             // The thumbnail is the last one added to imgList, so its index is Count - 1.
@@ -900,8 +899,7 @@ namespace WebCamActiveX
                     inputStream.Close();
 
                     {//完成文件传输动作
-                        string sFileName = sSaveFileName;
-                        byte[] byOverInfo = GetOverByte(sFileName, lTotalSize);
+                        byte[] byOverInfo = GetOverByte(sSaveFileName, lTotalSize);
 
                         //99加密
                         byte[] barrInfo2 = new byte[barrRequestId.Length + 1 + byOverInfo.Length];

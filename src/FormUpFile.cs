@@ -356,8 +356,7 @@ namespace WebCamActiveX
         /// <returns></returns>
         public string GetSvrRootDir(string _Url)
         {
-            string sFileListXml = GetSvrMgrXml(_Url, "CurrDir");
-            return sFileListXml;
+            return GetSvrMgrXml(_Url, "CurrDir");
         }
         /// <summary>
         /// 解压缩
@@ -367,7 +366,7 @@ namespace WebCamActiveX
         /// <param name="_Url"></param>
         public void SvrUnZip(string sZipFileName, string sDir, string _Url)
         {
-            string sFileListXml = GetSvrMgrXml(_Url, "UnZip", sZipFileName, sDir);
+            GetSvrMgrXml(_Url, "UnZip", sZipFileName, sDir);
         }
         private string GetSvrMgrXml(string _Url, string sKind, params string[] arrParam)
         {
@@ -490,8 +489,7 @@ namespace WebCamActiveX
             oXmlElement.SetAttribute("FileSize", lFileSize.ToString());
             oXmlNodeRoot.AppendChild(oXmlNodeItem);
             oXmlDoc.AppendChild(oXmlNodeRoot);
-            byte[] myRequestBytes = BestRSA.NewRSAEncrypt(System.Text.Encoding.UTF8.GetBytes(oXmlDoc.OuterXml));
-            return myRequestBytes;
+            return BestRSA.NewRSAEncrypt(System.Text.Encoding.UTF8.GetBytes(oXmlDoc.OuterXml));
         }
         /// <summary>
         /// 设置标签内容

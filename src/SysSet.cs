@@ -71,7 +71,7 @@ namespace WebCamActiveX
         /// </summary>
         public static string sTempDir
         {
-            get { return GetString("BestTempDir", System.IO.Path.GetTempPath()).ToString(); }
+            get { return GetString("BestTempDir", System.IO.Path.GetTempPath()); }
             set { SetValue("BestTempDir", value); }
         }
         /// <summary>
