@@ -36,23 +36,23 @@ namespace WebCamActiveX
         /// Invoke runs the call on the form's UI thread and blocks the caller until it returns, so
         /// this waits until the box is dismissed.
         /// </summary>
-        public static void trdShowMsg(string sMsg, Form cc)
+        public static void trdShowMsg(string sMsg, Form frm)
         {
-            cc.Invoke(new MethodInvoker(delegate()
+            frm.Invoke(new MethodInvoker(delegate()
             {
                 MessageBox.Show(sMsg);
             }));
         }
-        public static void trdCloseForm(Form cc)
+        public static void trdCloseForm(Form frm)
         {
-            cc.Invoke(new MethodInvoker(delegate()
+            frm.Invoke(new MethodInvoker(delegate()
             {
-                cc.Close();
+                frm.Close();
             }));
         }
-        public static void trdLabel(System.Windows.Forms.Label lbl, string sValue, System.Windows.Forms.Form cc)
+        public static void trdLabel(System.Windows.Forms.Label lbl, string sValue, System.Windows.Forms.Form frm)
         {
-            cc.Invoke(new MethodInvoker(delegate()
+            frm.Invoke(new MethodInvoker(delegate()
             {
                 lbl.Text = sValue;
             }));
@@ -60,9 +60,9 @@ namespace WebCamActiveX
         /// <summary>
         /// Maximum is set before Value so a Value above the old Maximum is accepted.
         /// </summary>
-        public static void trdBar(System.Windows.Forms.ProgressBar pBar, int iCurr, int iMax, System.Windows.Forms.Form cc)
+        public static void trdBar(System.Windows.Forms.ProgressBar pBar, int iCurr, int iMax, System.Windows.Forms.Form frm)
         {
-            cc.Invoke(new MethodInvoker(delegate()
+            frm.Invoke(new MethodInvoker(delegate()
             {
                 pBar.Maximum = iMax;
                 pBar.Value = iCurr;
